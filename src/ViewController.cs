@@ -68,6 +68,16 @@ namespace MsgViewer
 
 			try
 			{
+				nodeTree = new Node("Desktop", "DesktopRoot", "", "", "", "", 0, 1, null, null, null, 0);
+			}
+			catch (Exception barEx)
+			{
+				var s = String.Format("{0} exception caught", barEx);
+				Log.WriteErrorLog(" " + s + " in VC.VDL03");
+			}
+
+			try
+			{
 				treeDataSourceObj = new TreeDataSource(nodeTree);
 				this.TreeOutlineView.DataSource = treeDataSourceObj;
 				this.TreeOutlineView.Delegate = new TreeDelegate(treeDataSourceObj);
@@ -123,16 +133,6 @@ namespace MsgViewer
 			{
 				var s = String.Format("{0} exception caught", barEx);
 				Log.WriteErrorLog(" " + s + " in VC.VDL02");
-			}
-
-			try
-			{
-				nodeTree = new Node("Desktop", "DesktopRoot", "", "", "", "", 0, 1, null, null, null, 0);
-			}
-			catch (Exception barEx)
-			{
-				var s = String.Format("{0} exception caught", barEx);
-				Log.WriteErrorLog(" " + s + " in VC.VDL03");
 			}
 
 			try
@@ -1291,11 +1291,9 @@ namespace MsgViewer
 					OnExportCompleteInCaseOfError(); //on complete action
 					return;
 				});
-				
+				return;
 			}
 
-			// Also runs after the error path, so OnExportComplete follows
-			// OnExportCompleteInCaseOfError in that case.
 			this.BeginInvokeOnMainThread(() =>
 			{
 				OnExportComplete(); //on complete action
@@ -1756,12 +1754,10 @@ namespace MsgViewer
 						try
 						{
 							mapiObj.Attachments.Remove(att);
-							// This path updates the global and per-file counters but not
-							// AttCountList, so the status table shows 0 attachments for
-							// removal-only runs without filters.
 							if (Constants.AttSaveType == 2)
 							{
 								iTotAttCount++;
+								AttCountList[iFileCount] = iTotAttCount;
 								iTotAttCountGlobal++;
 								this.BeginInvokeOnMainThread(() =>
 								{
@@ -1813,6 +1809,7 @@ namespace MsgViewer
 		/// Adds chosen PST/OST files under the desktop root. Each file becomes a node whose child
 		/// is the mailbox root folder, and the folder tree is filled recursively below it.
 		/// </summary>
+		[Action("AddFiles:")]
 		public void AddFiles(NSObject sender)
 		{
 			try
@@ -1977,6 +1974,7 @@ namespace MsgViewer
 						// The file node is added to the tree only after the folder tree was filled
 						// without an exception.
 						nodeTree.NodeList.Add(nodeTemp);
+						inputList.Add(finPath);
 						FooterLabelText.StringValue = " ";
 						RefreshTree();
 					}
@@ -2139,6 +2137,7 @@ namespace MsgViewer
 			}
 		}
 		
+		[Action("AddFolder:")]
 		public void AddFolder(NSObject sender)
 		{
 			try
@@ -2369,6 +2368,17 @@ namespace MsgViewer
 						topDir = topDir.Remove(iter, 1);
 						iter = topDir.LastIndexOf("/", StringComparison.CurrentCulture);
 					}
+
+					if (FindFileInInputList(topDir) == true) //check if duplicate
+					{
+						this.BeginInvokeOnMainThread(() =>
+						{
+							AddFolderAlert();
+							return;
+						});
+						continue;
+					}
+					inputList.Add(topDir);
 
 					string str3 = "";
 					string str5 = "";
@@ -3256,6 +3266,7 @@ namespace MsgViewer
 		{
 		}
 
+		[Action("RemoveItem:")]
 		public void RemoveItem(NSObject sender)
 		{
 			try

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using Aspose.Email.Storage.Pst;
+using Foundation;
+
+namespace MsgViewer
+{
+	/// <summary>
+	/// A node of the left-hand tree: the desktop root (itemFlag 0), a directory (1), a mailbox
+	/// file (2) or a mailbox folder (3). State is 1 when unchecked and 2 when checked.
+	/// </summary>
+	public class Node : NSObject
+	{
+		public string Name { get; set; }
+		public string FullName { get; set; }
+		public string FullPath { get; set; }
+		public string root1 { get; set; }
+		public string root2 { get; set; }
+		public string root3 { get; set; }
+		public int itemFlag { get; set; }
+		public int checkBoxFlag { get; set; }
+		public FolderInfo PSfolderInfo { get; set; }
+		public PersonalStorage pst { get; set; }
+		public FolderInfo RootfolderInfo { get; set; }
+		public int EmailCount { get; set; }
+		public int State { get; set; }
+		public Node Parent { get; set; }
+		public List<Node> NodeList { get; } = new List<Node>();
+
+		// The children, under the name the tree walks by; the same list as NodeList.
+		public List<Node> leaf
+		{
+			get { return NodeList; }
+		}
+
+		public bool HasChildren
+		{
+			get { return NodeList.Count > 0; }
+		}
+
+		public Node(string name, string fullName, string fullPath, string root1, string root2, string root3, int itemFlag, int checkBoxFlag, FolderInfo psFolderInfo, PersonalStorage pst, FolderInfo rootFolderInfo, int emailCount)
+		{
+			Name = name;
+			FullName = fullName;
+			FullPath = fullPath;
+			this.root1 = root1;
+			this.root2 = root2;
+			this.root3 = root3;
+			this.itemFlag = itemFlag;
+			this.checkBoxFlag = checkBoxFlag;
+			PSfolderInfo = psFolderInfo;
+			this.pst = pst;
+			RootfolderInfo = rootFolderInfo;
+			EmailCount = emailCount;
+		}
+	}
+}
