@@ -150,8 +150,9 @@ namespace MsgViewer
 				double.TryParse(Check4Field.StringValue, out Constants.Check4SizeDouble);
 				Constants.Check4SizeType = (int)Check4TypePopUp.IndexOfSelectedItem;
 				Constants.Check5 = IsChecked(Check5Button);
-				Constants.Check3SD = (DateTime)StartDatePicker.DateValue;
-				Constants.Check3ED = (DateTime)EndDatePicker.DateValue;
+				// NSDate gives UTC; the days picked are local ones.
+				Constants.Check3SD = ((DateTime)StartDatePicker.DateValue).ToLocalTime();
+				Constants.Check3ED = ((DateTime)EndDatePicker.DateValue).ToLocalTime();
 				Constants.Check62 = IsChecked(Check62Button);
 				Constants.FilterExt = Check62Field.StringValue.Split(',').Select(ext => ext.Trim()).Where(ext => ext.Length > 0).ToList();
 				Constants.Check63 = IsChecked(Check63Button);

@@ -26,11 +26,11 @@ namespace Aspose.Email
 	{
 		public MailAddress From { get; set; } = new MailAddress("");
 		public MailAddressCollection To { get; set; } = new MailAddressCollection();
-		public MailAddressCollection CC { get; set; } = new MailAddressCollection();
-		public MailAddressCollection Bcc { get; set; } = new MailAddressCollection();
+		internal MailAddressCollection CC { get; set; } = new MailAddressCollection();
+		internal MailAddressCollection Bcc { get; set; } = new MailAddressCollection();
 		public string Subject { get; set; } = "";
 		public DateTime Date { get; set; }
-		public string Body { get; set; } = "";
+		internal string Body { get; set; } = "";
 
 		internal List<MapiAttachment> Attachments { get; } = new List<MapiAttachment>();
 

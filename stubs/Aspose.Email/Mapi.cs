@@ -28,7 +28,7 @@ namespace Aspose.Email.Mapi
 			element.Elements("attachment").Remove();
 		}
 
-		public string MessageClass
+		internal string MessageClass
 		{
 			get { return Attr("class"); }
 		}

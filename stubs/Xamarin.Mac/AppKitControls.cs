@@ -13,15 +13,7 @@ namespace AppKit
 	public enum NSButtonType
 	{
 		MomentaryLight = 0,
-		PushOnPushOff = 1,
-		Toggle = 2,
-		Switch = 3,
-		Radio = 4,
-		MomentaryChange = 5,
-		OnOff = 6,
-		MomentaryPushIn = 7,
-		Accelerator = 8,
-		MultiLevelAccelerator = 9
+		Switch = 3
 	}
 
 	public enum NSCellStateValue
@@ -34,9 +26,7 @@ namespace AppKit
 	public enum NSImageName
 	{
 		Caution,
-		StatusAvailable,
-		StatusUnavailable,
-		StatusNone
+		StatusAvailable
 	}
 
 	public class NSImage : NSObject

@@ -9,9 +9,7 @@ namespace AppKit
 {
 	public enum NSWindowButton
 	{
-		CloseButton = 0,
-		MiniaturizeButton = 1,
-		ZoomButton = 2
+		CloseButton = 0
 	}
 
 	public enum NSModalResponse
@@ -30,8 +28,7 @@ namespace AppKit
 	public enum NSAlertButtonReturn
 	{
 		First = 1000,
-		Second = 1001,
-		Third = 1002
+		Second = 1001
 	}
 
 	public class NSWindow : NSResponder

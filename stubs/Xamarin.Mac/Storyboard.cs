@@ -179,7 +179,6 @@ namespace AppKit
 			return view;
 		}
 
-
 		static NSViewController CreateController(string customClass)
 		{
 			if (customClass == null)
@@ -208,8 +207,7 @@ namespace AppKit
 		{
 			IEnumerable<Type> types = AppDomain.CurrentDomain.GetAssemblies().SelectMany(LoadableTypes)
 				.Where(t => typeof(NSViewController).IsAssignableFrom(t));
-			return types.FirstOrDefault(t => t.GetCustomAttribute<RegisterAttribute>(false)?.Name == name)
-				?? types.FirstOrDefault(t => t.Name == name);
+			return types.FirstOrDefault(t => t.GetCustomAttribute<RegisterAttribute>(false)?.Name == name);
 		}
 
 		static IEnumerable<Type> LoadableTypes(Assembly assembly)
