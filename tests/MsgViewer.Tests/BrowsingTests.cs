@@ -114,7 +114,7 @@ namespace MsgViewer.Tests
 		public void StopEndsTheLoadOfALargeFolder()
 		{
 			App.Reset();
-			string box = App.Mailbox(App.NewFolder("mail") + "/big.pst", App.Folder("Inbox", Enumerable.Range(0, 5000).Select(i => App.Mail("Mail " + i)).ToArray()));
+			string box = App.Mailbox(App.NewFolder("mail") + "/big.pst", App.Folder("Inbox", Enumerable.Range(0, 10000).Select(i => App.Mail("Mail " + i)).ToArray()));
 			App.AddFiles(box);
 			NSButton stop = App.Outlet<NSButton>("StopButton");
 
@@ -123,7 +123,7 @@ namespace MsgViewer.Tests
 			App.Answer("Yes");
 			stop.PerformClick(null);
 			App.WaitFor(() => App.Text("FooterLabelText").StartsWith("Items:"), "the end of the load");
-			Assert.True(int.Parse(App.Text("FooterLabelText").Substring(7)) < 5000);
+			Assert.True(int.Parse(App.Text("FooterLabelText").Substring(7)) < 10000);
 			Assert.False(stop.Enabled);
 		}
 
@@ -132,7 +132,8 @@ namespace MsgViewer.Tests
 		{
 			App.Reset();
 			string box = App.Mailbox(App.NewFolder("mail") + "/box.pst",
-				App.Folder("Inbox", App.Mail("Report", new[] { "report.pdf=%PDF", "=unnamed", "notes.txt=hi" }, "Ann Lee &lt;ann@example.com&gt;").Replace("to=", "cc=\"dee@example.com\" to=")),
+				App.Folder("Inbox", "<message class=\"IPM.Note\" from=\"Ann Lee &lt;ann@example.com&gt;\" to=\"bob@example.com\" cc=\"dee@example.com\" subject=\"Report\" date=\"2024-03-01T10:00:00\" received=\"2024-03-01T10:00:00\"><body>Hello</body>"
+					+ "<attachment name=\"report.pdf\">JVBERg==</attachment><attachment>dW5uYW1lZA==</attachment><attachment name=\"notes.txt\">aGk=</attachment></message>"),
 				"<folder name=\"Contacts\" class=\"IPF.Contact\"><message class=\"IPM.Contact\" name=\"Ann Lee\" email=\"ann@example.com\" company=\"Acme\" title=\"Engineer\" homePage=\"http://acme.example\" homeAddress=\"1 Home St\" workAddress=\"2 Work Rd\" businessPhone=\"555-0100\" homePhone=\"555-0101\" mobilePhone=\"555-0102\" businessFax=\"555-0103\"/></folder>",
 				"<folder name=\"Calendar\" class=\"IPF.Appointment\"><message class=\"IPM.Appointment\" from=\"Ann Lee &lt;ann@example.com&gt;\" to=\"bob@example.com\" subject=\"Review\" start=\"2024-03-04T09:00:00\" end=\"2024-03-04T10:00:00\" location=\"Room 2\"/></folder>");
 			App.AddFiles(box);
