@@ -190,8 +190,6 @@ namespace AppKit
 
 		public NSUrl[] Urls { get; private set; } = new NSUrl[0];
 
-		public NSUrl Url => Urls.FirstOrDefault();
-
 		public nint RunModal()
 		{
 			string what = CanChooseFiles && CanChooseDirectories ? "files or folders" : CanChooseDirectories ? "folders" : "files";
