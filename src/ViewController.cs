@@ -3626,7 +3626,7 @@ namespace MsgViewer
 					baseDir = baseDir + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
 					try
 					{
-						System.Diagnostics.Process.Start(baseDir);
+						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(baseDir) { UseShellExecute = true });
 					}
 					catch (Exception barEx)
 					{
@@ -3636,7 +3636,7 @@ namespace MsgViewer
 				}
 				try
 				{
-					System.Diagnostics.Process.Start(Constants.savingDestPath);
+					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Constants.savingDestPath) { UseShellExecute = true });
 				}
 				catch (Exception barEx)
 				{
@@ -3687,7 +3687,7 @@ namespace MsgViewer
 					baseDir = baseDir + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
 					try
 					{
-						System.Diagnostics.Process.Start(baseDir);
+						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(baseDir) { UseShellExecute = true });
 					}
 					catch (Exception barEx)
 					{
@@ -3697,7 +3697,7 @@ namespace MsgViewer
 				}
 				try
 				{
-					System.Diagnostics.Process.Start(Constants.savingDestPath);
+					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Constants.savingDestPath) { UseShellExecute = true });
 				}
 				catch (Exception barEx)
 				{
@@ -3781,7 +3781,7 @@ namespace MsgViewer
 			{
 				string baseDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 				baseDir = baseDir + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
-				System.Diagnostics.Process.Start(baseDir);
+				System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(baseDir) { UseShellExecute = true });
 			}
 			catch (Exception barEx)
 			{

@@ -70,7 +70,7 @@ namespace MsgViewer.Tests
 		}
 
 		/// <summary>
-		/// Presses the button with that title in the front window.
+		/// Presses the button with that title in the front window (in a tab view: the selected tab).
 		/// </summary>
 		public static void Click(string title)
 		{
@@ -86,7 +86,8 @@ namespace MsgViewer.Tests
 			{
 				return button;
 			}
-			return view.Subviews.Select(sub => Find(sub, title)).FirstOrDefault(found => found != null);
+			NSView[] inside = view is NSTabView tabs ? new[] { tabs.Selected.View } : view.Subviews;
+			return inside.Select(sub => Find(sub, title)).FirstOrDefault(found => found != null);
 		}
 
 		/// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using AppKit;
@@ -99,6 +100,29 @@ namespace MsgViewer.Tests
 			Assert.Equal("Aborted", App.Status().Single().Status);
 			Assert.Contains("Conversion Aborted", App.Printed.ToString());
 			Assert.Contains("Processing was aborted.", File.ReadAllText(App.Home + "/Desktop/TalsaTix/MsgViewer/SavingLog.txt"));
+		}
+
+		[Fact]
+		public void ShowReportsHandsTheSavingLogToTheOpener()
+		{
+			string bin = App.NewFolder("bin");
+			string opened = bin + "/opened.txt";
+			File.WriteAllText(bin + "/xdg-open", "#!/bin/sh\necho \"$1\" >> '" + opened + "'\n");
+			File.SetUnixFileMode(bin + "/xdg-open", UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+			string path = Environment.GetEnvironmentVariable("PATH");
+			Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+			NSTabView tabs = App.Outlet<NSTabView>("TabView");
+			tabs.Select(tabs.Item(1));
+			try
+			{
+				App.Click("Show Reports");
+				App.WaitFor(() => File.Exists(opened) && File.ReadAllText(opened).EndsWith("\n"), "the opener");
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("PATH", path);
+			}
+			Assert.Equal(App.Home + "/Desktop/TalsaTix/MsgViewer/SavingLog.txt\n", File.ReadAllText(opened));
 		}
 
 		[Fact]
