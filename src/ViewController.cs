@@ -752,6 +752,7 @@ namespace MsgViewer
 						{
 							var s = String.Format("{0} exception caught", barEx);
 							Log.WriteErrorLog(" " + s + " in VC.Thread08");
+							pstTempFin.Dispose();
 							TotMailCountList.Insert(iFileCount, 0);
 							ExportedStatusList.Insert(iFileCount, "Error");
 							TotExportedCountList.Insert(iFileCount, 0);
@@ -828,6 +829,7 @@ namespace MsgViewer
 					{
 						var s = String.Format("{0} exception caught", barEx);
 						Log.WriteErrorLog(" " + s + " in VC.Thread.0901");
+						pstTempFin?.Dispose();
 						TotMailCountList.Insert(iFileCount, 0);
 						ExportedStatusList.Insert(iFileCount, "Error");
 						TotExportedCountList.Insert(iFileCount, 0);
@@ -850,6 +852,7 @@ namespace MsgViewer
 					{
 						iTableTreadFlag = 0;
 						Log.WriteErrorLog(" error in VC.Thread0902");
+						pstTempFin?.Dispose();
 						TotMailCountList.Insert(iFileCount, 0);
 						ExportedStatusList.Insert(iFileCount, "no data");
 						TotExportedCountList.Insert(iFileCount, 0);
@@ -911,7 +914,8 @@ namespace MsgViewer
 							int retryCount = 0;
 							// Retries the page read up to about seven times. On each failure the
 							// source file is reopened and the folder is located again by display
-							// name, and the node keeps the new handles for later use.
+							// name, and the node keeps the new handles for later use. A read past
+							// the folder's end is not retried: it ends the folder.
 							while (true)
 							{
 								try
@@ -921,7 +925,7 @@ namespace MsgViewer
 								}
 								catch (Exception barEx)
 								{
-									if (retryCount > 5)
+									if (retryCount > 5 || msgIter >= totalCount)
 									{
 										break;
 									}
@@ -948,10 +952,20 @@ namespace MsgViewer
 									if (ifound1 == 1)
 									{
 										PSfolderInfo = objfolderInfoOutRoot.GetSubFolder(objfolderInfoOut.DisplayName);
+										// A copy opened by an earlier retry is replaced; the
+										// handle the tree shares (pstTemp) stays open.
+										if (obj.pst != pstTemp)
+										{
+											obj.pst.Dispose();
+										}
 										obj.pst = objTemp;
 										obj.PSfolderInfo = objfolderInfoOut; //storing foldernames
 										obj.RootfolderInfo = objfolderInfoOutRoot;
 										
+									}
+									else
+									{
+										objTemp.Dispose();
 									}
 
 									retryCount++;
@@ -1111,6 +1125,7 @@ namespace MsgViewer
 										{
 											var s = String.Format("{0} exception caught", barEx);
 											Log.WriteErrorLog(" " + s + " in VC.Thread12");
+											filterStatus = false;
 										}
 
 										// Only messages that passed the filters are copied into
@@ -1454,7 +1469,7 @@ namespace MsgViewer
 							// Attachments with no usable name are neither saved nor removed.
 							if (sFileName.Length > 0)
 							{
-								sFileName.Trim();
+								sFileName = sFileName.Trim();
 								// Characters that are not valid in file names, or that act as path
 								// separators, are replaced so that the name cannot point outside
 								// the target folder.
@@ -1673,7 +1688,7 @@ namespace MsgViewer
 
 							if (sFileName.Length > 0)
 							{
-								sFileName.Trim();
+								sFileName = sFileName.Trim();
 								sFileName = sFileName.Replace(':', '_');
 								sFileName = sFileName.Replace('*', '_');
 								sFileName = sFileName.Replace('?', '_');
@@ -3029,7 +3044,11 @@ namespace MsgViewer
 						return;
 					});
 
-					StopButton.Enabled = false;
+					this.BeginInvokeOnMainThread(() =>
+					{
+						DisableStopButton();
+						return;
+					});
 					return;
 				}
 
@@ -4284,9 +4303,8 @@ namespace MsgViewer
 		{
 			try
 			{
-				// A table load is still running. Confirming sets stopFlag and waits up to 9 x 50
-				// ms for the worker to clear iTableTreadFlag. After that the new load starts
-				// anyway.
+				// A table load is still running. Confirming sets stopFlag and waits for the
+				// worker to clear iTableTreadFlag, which it does after its current message.
 				if (iTableTreadFlag == 1)
 				{
 					NSAlert alert = new NSAlert()
@@ -4303,15 +4321,9 @@ namespace MsgViewer
 					if (alert.RunModal() == (int)NSAlertButtonReturn.First)
 					{
 						stopFlag = 1;
-						int i = 0;
 						while (iTableTreadFlag == 1) //just wait instead of doing thread semaphore
 						{
-							i++;
 							Thread.Sleep(50);
-							if (i > 8)
-							{
-								break;
-							}
 						}
 					}
 					else
@@ -4363,7 +4375,9 @@ namespace MsgViewer
 				RPaneTable.ReloadData();
 				FooterLabelText.StringValue = "Loading...";
 				// Set before the worker starts, so a quick second click sees the load as running.
+				// A stop meant for an earlier load is cleared.
 				iTableTreadFlag = 1;
+				stopFlag = 0;
 				var bk = new BackgroundWorker();
 				bk.DoWork += new DoWorkEventHandler(DisplayMsgInTable);
 				bk.RunWorkerAsync(node);

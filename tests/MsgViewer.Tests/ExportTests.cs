@@ -55,6 +55,21 @@ namespace MsgViewer.Tests
 		}
 
 		[Fact]
+		public void ExtractReadsOnlyTheCheckedFolderWhenAnEarlierOneHasItsName()
+		{
+			App.Reset();
+			dir = App.NewFolder("mail");
+			App.AddFiles(App.Mailbox(dir + "/box.pst",
+				App.Folder("Inbox", App.Folder("Archive", App.Mail("Old", new[] { "old1.txt=x" }), App.Mail("Old", new[] { "old2.txt=x" }))),
+				App.Folder("Sent", App.Folder("Archive", App.Mail("Sent", new[] { "sent.txt=x" })))));
+			App.Check("Archive (1)");
+
+			string run = App.Export(1);
+
+			Assert.Equal(new[] { "sent.txt" }, App.Files(Path.Combine(run, Path.GetFileName(dir), "box")));
+		}
+
+		[Fact]
 		public void RemoveWritesACleanedCopyAndLeavesTheSource()
 		{
 			string box = AddCheckedInbox();
