@@ -99,9 +99,9 @@ namespace MsgViewer
 					DestPathField.StringValue = dlg.Urls[0].Path;
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in SD.BBC01");
 			}
 		}
@@ -138,9 +138,9 @@ namespace MsgViewer
 						// One recipient address a line.
 						Constants.ToList = File.ReadAllLines(Constants.Check2Text).Select(line => line.Trim()).Where(line => line.Length > 0).ToList();
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in SD.SBC01");
 					}
 				}
@@ -174,9 +174,9 @@ namespace MsgViewer
 				DismissViewController(this);
 				NSNotificationCenter.DefaultCenter.PostNotificationName("From SaveDlg", null);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in SD.SBC02");
 			}
 		}

@@ -70,9 +70,9 @@ namespace MsgViewer
 			{
 				nodeTree = new Node("Desktop", "DesktopRoot", "", "", "", "", 0, 1, null, null, null, 0);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VDL03");
 			}
 
@@ -96,9 +96,9 @@ namespace MsgViewer
 				NSTabViewItem objS = TabView.Item(0); // import Tab
 				TabView.Select(objS);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FSD03");
 			}
 		}
@@ -119,9 +119,9 @@ namespace MsgViewer
 			{
 				NSNotificationCenter.DefaultCenter.AddObserver(new NSString("From SaveDlg Prep"), FromSaveDlgPrep);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VDL0202");
 			}
 
@@ -129,9 +129,9 @@ namespace MsgViewer
 			{
 				Tab22StopButton.Enabled = false;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VDL02");
 			}
 
@@ -145,9 +145,9 @@ namespace MsgViewer
 				curSelectedRowName = "";
 				StopButton.Enabled = false;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VDL04");
 			}
 
@@ -156,9 +156,9 @@ namespace MsgViewer
 				DisableConUI();
 				DisableCalUI();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VDL05");
 			}
 
@@ -167,9 +167,9 @@ namespace MsgViewer
 				NSTabViewItem objS = TabView.Item(0); // import Tab
 				TabView.Select(objS);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VDL06");
 			}
 
@@ -239,9 +239,9 @@ namespace MsgViewer
 					NSTabViewItem objS = TabView.Item(0); // import Tab
 					TabView.Select(objS);
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.VWA02");
 				}
 
@@ -254,17 +254,17 @@ namespace MsgViewer
 						Directory.CreateDirectory(strPath);
 					}
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.VWA03");
 				}
 
 				Tab22DataSourceObj = new Tab22TableDataSource();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.VWA04");
 			}
 		}
@@ -306,9 +306,9 @@ namespace MsgViewer
 				this.Tab22Table.ScrollRowToVisible(iFileCountForDispaly - 1);
 			}
 
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.UES01");
 			}
 		}
@@ -330,9 +330,9 @@ namespace MsgViewer
 				GetSelectedItems(nodeTree);
 
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FSD01");
 			}
 
@@ -353,9 +353,9 @@ namespace MsgViewer
 				}
 				return;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FSD02");
 			}
 		}
@@ -372,9 +372,9 @@ namespace MsgViewer
 				NSTabViewItem objS = TabView.Item(1);
 				TabView.Select(objS);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FSD03");
 			}
 
@@ -388,9 +388,9 @@ namespace MsgViewer
 				Constants.savingDestPath = Constants.savingDestPath + "/" + strTD;
 				Directory.CreateDirectory(Constants.savingDestPath);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FSD.04");
 			}
 
@@ -399,9 +399,9 @@ namespace MsgViewer
 			{
 				HideXButton();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FSD05");
 			}
 			
@@ -428,9 +428,9 @@ namespace MsgViewer
 				}
 				return;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.UEC01");
 			}
 		}
@@ -444,9 +444,9 @@ namespace MsgViewer
 				ProgressBar.DoubleValue = (ProgressValue * iCurMessageCountGlobal);
 				return;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in UPB.01");
 			}
 		}
@@ -458,9 +458,9 @@ namespace MsgViewer
 				ProgressBar.DoubleValue = 100;
 				return;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in UPBOC.01");
 			}
 		}
@@ -496,9 +496,9 @@ namespace MsgViewer
 				}
 				Log.WriteLog("\n");
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.Thread01");
 			}
 
@@ -523,9 +523,9 @@ namespace MsgViewer
 				});
 
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.Thread02");
 			}
 
@@ -537,9 +537,9 @@ namespace MsgViewer
 					return;
 				});
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.Thread03");
 			}
 
@@ -591,9 +591,9 @@ namespace MsgViewer
 
 						destPath = destPath + "/" + root1;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.Thread.04");
 					}
 
@@ -601,9 +601,9 @@ namespace MsgViewer
 					{
 						Directory.CreateDirectory(destPath);
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.Thread.05");
 					}
 					
@@ -645,9 +645,9 @@ namespace MsgViewer
 						{
 							Directory.CreateDirectory(destFolder);
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.Thread.0502");
 							// If the folder cannot be created, attachments fall back to the
 							// per-root destination directory.
@@ -677,9 +677,9 @@ namespace MsgViewer
 								root = pstTempFin.RootFolder;
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.Thread.06");
 						}
 
@@ -748,9 +748,9 @@ namespace MsgViewer
 								}
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.Thread08");
 							pstTempFin.Dispose();
 							TotMailCountList.Insert(iFileCount, 0);
@@ -783,9 +783,9 @@ namespace MsgViewer
 						pstTemp = obj.pst;
 						RootfolderInfo = obj.RootfolderInfo;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.Thread.09");
 						TotMailCountList.Insert(iFileCount, 0);
 						ExportedStatusList.Insert(iFileCount, "Error");
@@ -825,9 +825,9 @@ namespace MsgViewer
 							totalCount = folderInfoTemp.ContentCount;
 						}
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.Thread.0901");
 						pstTempFin?.Dispose();
 						TotMailCountList.Insert(iFileCount, 0);
@@ -923,13 +923,13 @@ namespace MsgViewer
 									msgInfoColl = PSfolderInfo.GetContents(msgIter, retLimit);
 									break;
 								}
-								catch (Exception barEx)
+								catch (Exception ex)
 								{
 									if (retryCount > 5 || msgIter >= totalCount)
 									{
 										break;
 									}
-									var s = String.Format("{0} exception caught", barEx);
+									var s = String.Format("{0} exception caught", ex);
 									Log.WriteErrorLog(" " + s + " VC.Thread.10");
 
 									//Open it once again to fix the issue with Aspose API
@@ -1121,9 +1121,9 @@ namespace MsgViewer
 
 
 										}
-										catch (Exception barEx)
+										catch (Exception ex)
 										{
-											var s = String.Format("{0} exception caught", barEx);
+											var s = String.Format("{0} exception caught", ex);
 											Log.WriteErrorLog(" " + s + " in VC.Thread12");
 											filterStatus = false;
 										}
@@ -1144,9 +1144,9 @@ namespace MsgViewer
 													root.AddMessage(mapiMsg);
 												}
 											}
-											catch (Exception barEx)
+											catch (Exception ex)
 											{
-												var s = String.Format("{0} exception caught", barEx);
+												var s = String.Format("{0} exception caught", ex);
 												Log.WriteErrorLog(" " + s + " in VC.Thread13");
 												// A failed add skips this message's exported-count
 												// update.
@@ -1171,25 +1171,25 @@ namespace MsgViewer
 												});
 											}
 										}
-										catch (Exception barEx)
+										catch (Exception ex)
 										{
-											var s = String.Format("{0} exception caught", barEx);
+											var s = String.Format("{0} exception caught", ex);
 											Log.WriteErrorLog(" " + s + " in VC.Thread1301");
 										}
 										
 
 
 									}
-									catch (Exception barEx)
+									catch (Exception ex)
 									{
-										var s = String.Format("{0} exception caught", barEx);
+										var s = String.Format("{0} exception caught", ex);
 										Log.WriteErrorLog(" " + s + " VC.Thread.14");
 										continue;
 									}
 								}
-								catch (Exception barEx)
+								catch (Exception ex)
 								{
-									var s = String.Format("{0} exception caught", barEx);
+									var s = String.Format("{0} exception caught", ex);
 									Log.WriteErrorLog(" " + s + " VC.Thread.15");
 								}
 							}
@@ -1199,9 +1199,9 @@ namespace MsgViewer
 								break;
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " VC.Thread.16");
 						}
 						msgIter += retLimit;
@@ -1216,9 +1216,9 @@ namespace MsgViewer
 							pstTempFin.Dispose();
 						}
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " VC.Thread.17");
 					}
 
@@ -1297,9 +1297,9 @@ namespace MsgViewer
 					Log.WriteLog("Processing completed successfully");
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.Thread18");
 				this.BeginInvokeOnMainThread(() =>
 				{
@@ -1379,9 +1379,9 @@ namespace MsgViewer
 					return true;
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in CS001");
 			}
 			return false;
@@ -1423,9 +1423,9 @@ namespace MsgViewer
 					return false;
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in CD001");
 				return false;
 			}
@@ -1555,9 +1555,9 @@ namespace MsgViewer
 											sFlag = true;
 										}
 									}
-									catch (Exception barEx)
+									catch (Exception ex)
 									{
-										var s = String.Format("{0} exception caught", barEx);
+										var s = String.Format("{0} exception caught", ex);
 										Log.WriteErrorLog(" " + s + " in CA01");
 									}
 								}
@@ -1609,9 +1609,9 @@ namespace MsgViewer
 								}
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in CA02");
 						}
 					}
@@ -1638,18 +1638,18 @@ namespace MsgViewer
 								});
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in CA03");
 						}
 					}
 				}
 				return false;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in CA04");
 				return false;
 			}
@@ -1745,9 +1745,9 @@ namespace MsgViewer
 											AttRemoveList.Add(att);
 										}
 									}
-									catch (Exception barEx)
+									catch (Exception ex)
 									{
-										var s = String.Format("{0} exception caught", barEx);
+										var s = String.Format("{0} exception caught", ex);
 										Log.WriteErrorLog(" " + s + " in CAWF01");
 									}
 								}
@@ -1757,9 +1757,9 @@ namespace MsgViewer
 								}
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in CAWF02");
 						}
 					}
@@ -1782,18 +1782,18 @@ namespace MsgViewer
 							}
 							bStatus = true;
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in CAWF03");
 						}
 					}
 				}
 				return false;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in CAWF04");
 				return false;
 			}
@@ -1813,9 +1813,9 @@ namespace MsgViewer
 					}
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.RT01");
 			}
 		}
@@ -1840,9 +1840,9 @@ namespace MsgViewer
 
 					result = dlg.RunModal();
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.AF01");
 					new NSAlert()
 					{
@@ -1968,9 +1968,9 @@ namespace MsgViewer
 
 							nodeTemp.leaf.Add(rootNode);
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.FillDataforTab2-9 func");
 							continue;
 						}
@@ -1979,9 +1979,9 @@ namespace MsgViewer
 						{
 							FillTreeFromOSTFile(finPath, root, pst, rootNode, rootStr, 2, tempR3, tempR2, tempR1); //for PST FILE, itemType = 2;
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.FillDataforTab2-10 func");
 							continue;
 						}
@@ -2008,9 +2008,9 @@ namespace MsgViewer
 					return;
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.AF05");
 				FooterLabelText.StringValue = " ";
 			}
@@ -2061,17 +2061,17 @@ namespace MsgViewer
 							FillTreeFromOSTFile(fileName, fisub, pst, nodeTreeTemp, rootTemp, itemType, path1, path2, pathTemp3);
 							node.leaf.Add(nodeTreeTemp);
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.FTFOSTF01");
 						}
 					}
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FTFOSTF02");
 			}
 		}
@@ -2101,9 +2101,9 @@ namespace MsgViewer
 
 				return ret;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FFIIL01");
 				return false;
 			}
@@ -2144,9 +2144,9 @@ namespace MsgViewer
 
 				return found;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FFIIL01");
 				return false;
 			}
@@ -2169,9 +2169,9 @@ namespace MsgViewer
 
 					result = dlg.RunModal();
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.AFOL01");
 					new NSAlert()
 					{
@@ -2228,9 +2228,9 @@ namespace MsgViewer
 
 				AddFolderFlag = 0;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.AFOL05");
 				AddFolderFlag = 0;
 			}
@@ -2248,9 +2248,9 @@ namespace MsgViewer
 					MessageText = "Already Exists"
 				}.RunModal();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.AFOLA01");
 			}
 		}
@@ -2286,9 +2286,9 @@ namespace MsgViewer
 
 				return null;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.searchFolder func");
 				return null;
 			}
@@ -2334,9 +2334,9 @@ namespace MsgViewer
 				}
 				return 0;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FindNode func");
 				return 0;
 			}
@@ -2353,9 +2353,9 @@ namespace MsgViewer
 				int len = root.Length;
 				return file.Remove(0, len + 1).Split('/');
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.getSubDirInfo func");
 				return null;
 			}
@@ -2654,17 +2654,17 @@ namespace MsgViewer
 									return;
 								});
 							}
-							catch (Exception barEx)
+							catch (Exception ex)
 							{
-								var s = String.Format("{0} exception caught", barEx);
+								var s = String.Format("{0} exception caught", ex);
 								Log.WriteErrorLog(" " + s + " in VC.FDFT07");
 								continue;
 							}
 
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.FDFT08");
 						}
 					}
@@ -2683,9 +2683,9 @@ namespace MsgViewer
 					return;
 				});
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.FDFT09");
 				AddFolderFlag = 0;
 
@@ -2730,9 +2730,9 @@ namespace MsgViewer
 				DisableConUI();
 				MailBodyTextView.TextStorage.MutableString.SetString(new NSString(" "));
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.RMD01");
 			}
 		}
@@ -2748,9 +2748,9 @@ namespace MsgViewer
 				CalLoc1.Hidden = false;
 				CalLoc2.Hidden = false;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.ECalUI01");
 			}	
 		}
@@ -2766,9 +2766,9 @@ namespace MsgViewer
 				CalLoc1.Hidden = true;
 				CalLoc2.Hidden = true;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.DCalUI01");
 			}
 		}
@@ -2800,9 +2800,9 @@ namespace MsgViewer
 				ConMPh1.Hidden = false;
 				ConMPh2.Hidden = false;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.ECUI01");
 			}
 		}
@@ -2834,9 +2834,9 @@ namespace MsgViewer
 				ConMPh1.Hidden = true;
 				ConMPh2.Hidden = true;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.ECUI01");
 			}
 		}
@@ -2852,9 +2852,9 @@ namespace MsgViewer
 			{
 				TotAttCountDisp.StringValue = iTotAttCountGlobal.ToString();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SFS01");
 			}
 		}
@@ -2865,9 +2865,9 @@ namespace MsgViewer
 			{
 				FooterLabelText.StringValue = "Items: " + curMsgCount.ToString();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SFS01");
 			}
 		}
@@ -2878,9 +2878,9 @@ namespace MsgViewer
 			{
 				FooterLabelText.StringValue = "Items: 0";
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SFS01");
 			}
 		}
@@ -2936,9 +2936,9 @@ namespace MsgViewer
 					GetSelectedItems(obj);
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.GetSelectedItems func");
 			}
 		}
@@ -2949,9 +2949,9 @@ namespace MsgViewer
 			{
 				Tab22StopButton.Enabled = true;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SSB01");
 			}
 		}
@@ -2992,9 +2992,9 @@ namespace MsgViewer
 						return;
 					});
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.DMIT01");
 				}
 
@@ -3101,9 +3101,9 @@ namespace MsgViewer
 						{
 							msgInfoColl = PSfolderInfo.GetContents(msgIter, retLimit);
 						}
-						catch(Exception barEx)
+						catch(Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " VC.DMIT01");
 							// msgInfoColl is always null when GetContents throws, so any page
 							// failure ends the listing.
@@ -3167,16 +3167,16 @@ namespace MsgViewer
 										return;
 									});
 								}
-								catch (Exception barEx)
+								catch (Exception ex)
 								{
-									var s = String.Format("{0} exception caught", barEx);
+									var s = String.Format("{0} exception caught", ex);
 									Log.WriteErrorLog(" " + s + " VC.DMIT02");
 									continue;
 								}
 							}
-							catch (Exception barEx)
+							catch (Exception ex)
 							{
-								var s = String.Format("{0} exception caught", barEx);
+								var s = String.Format("{0} exception caught", ex);
 								Log.WriteErrorLog(" " + s + " VC.DMIT03");
 							}
 						}
@@ -3186,9 +3186,9 @@ namespace MsgViewer
 							break;
 						}
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " VC.DMIT04");
 					}
 					msgIter += retLimit;
@@ -3216,7 +3216,7 @@ namespace MsgViewer
 				});
 				return;
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
 				iTableTreadFlag = 0;
 				this.BeginInvokeOnMainThread(() =>
@@ -3224,7 +3224,7 @@ namespace MsgViewer
 					HideProgressBar();
 					return;
 				});
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.DMIT05");
 				this.BeginInvokeOnMainThread(() =>
 				{
@@ -3257,9 +3257,9 @@ namespace MsgViewer
 				this.RPaneTable.Delegate = new TableDelegate(tableDataSourceObj);
 				RPaneTable.ReloadData();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.RT01");
 			}
 		}
@@ -3271,9 +3271,9 @@ namespace MsgViewer
 				this.RPaneTable.ScrollRowToVisible((nint)tableDataSourceObj.TableList.Count - 1);
 				FooterLabelText.StringValue = "Items: " + tableDataSourceObj.TableList.Count.ToString();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SLLIT01");
 			}
 
@@ -3338,9 +3338,9 @@ namespace MsgViewer
 				ResetNodes(nodeTree);
 				RefreshTree();
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.TOVC01");
 			}
 		}
@@ -3351,9 +3351,9 @@ namespace MsgViewer
 			{
 				FooterLabelText.StringValue = " ";
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.RFS01");
 			}		
 		}
@@ -3415,9 +3415,9 @@ namespace MsgViewer
 					}
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.DN01");
 			}
 		}
@@ -3443,9 +3443,9 @@ namespace MsgViewer
 					}
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.DN01");
 			}
 		}
@@ -3467,9 +3467,9 @@ namespace MsgViewer
 					}
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.RN01");
 			}
 		}
@@ -3488,9 +3488,9 @@ namespace MsgViewer
 			{
 				WaitCursor.StartAnimation(this);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SPB01");
 			}
 		}
@@ -3500,9 +3500,9 @@ namespace MsgViewer
 			{
 				WaitCursor.StopAnimation(this);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.HPB01");
 			}
 		}
@@ -3592,9 +3592,9 @@ namespace MsgViewer
 				{
 					Tab22StopButton.Enabled = false;
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.OEC0101");
 				}
 
@@ -3647,9 +3647,9 @@ namespace MsgViewer
 					{
 						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(baseDir) { UseShellExecute = true });
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in OEC01");
 					}
 				}
@@ -3657,15 +3657,15 @@ namespace MsgViewer
 				{
 					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Constants.savingDestPath) { UseShellExecute = true });
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in OEC02");
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in OEC03");
 			}
 		}
@@ -3708,9 +3708,9 @@ namespace MsgViewer
 					{
 						System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(baseDir) { UseShellExecute = true });
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in OECICOE01");
 					}
 				}
@@ -3718,15 +3718,15 @@ namespace MsgViewer
 				{
 					System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(Constants.savingDestPath) { UseShellExecute = true });
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in OECICOE02");
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in OECICOE03");
 			}
 		}
@@ -3786,9 +3786,9 @@ namespace MsgViewer
 					stopFlag = 1;
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.SBC01");
 			}
 		}
@@ -3802,9 +3802,9 @@ namespace MsgViewer
 				baseDir = baseDir + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
 				System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(baseDir) { UseShellExecute = true });
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.T22SHC01");
 			}
 		}
@@ -3832,9 +3832,9 @@ namespace MsgViewer
 					bStopFlag = true;
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.T22SC01");
 			}
 		}
@@ -3892,9 +3892,9 @@ namespace MsgViewer
 						Tab1Att.StringValue = attachString;
 						Tab1Att.ToolTip = attachString;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVC02");
 					}
 
@@ -3923,9 +3923,9 @@ namespace MsgViewer
 						ConJobT2.StringValue = "";
 						ConJobT2.ToolTip = "";
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVC0001");
 					}
 
@@ -3940,9 +3940,9 @@ namespace MsgViewer
 								temp = "Contact";
 							}
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC001");
 							temp = " ";
 						}
@@ -3951,9 +3951,9 @@ namespace MsgViewer
 							ConName2.StringValue = temp;
 							ConName2.ToolTip = temp;
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC01");
 						}
 
@@ -3962,9 +3962,9 @@ namespace MsgViewer
 							ConCom2.StringValue = contactObj.ProfessionalInfo.CompanyName;
 							ConCom2.ToolTip = contactObj.ProfessionalInfo.CompanyName;
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC02");
 						}
 
@@ -3973,9 +3973,9 @@ namespace MsgViewer
 							ConWAdd2.StringValue = contactObj.PersonalInfo.BusinessHomePage.ToString();
 							ConWAdd2.ToolTip = contactObj.PersonalInfo.BusinessHomePage.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC03");
 						}
 
@@ -3984,9 +3984,9 @@ namespace MsgViewer
 							ConHAdd2.StringValue = contactObj.PhysicalAddresses.HomeAddress.Address.ToString();
 							ConHAdd2.ToolTip = contactObj.PhysicalAddresses.HomeAddress.Address.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC04");
 						}
 
@@ -3995,9 +3995,9 @@ namespace MsgViewer
 							ConBPh2.StringValue = contactObj.Telephones.BusinessTelephoneNumber.ToString();
 							ConBPh2.ToolTip = contactObj.Telephones.BusinessTelephoneNumber.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC05");
 						}
 
@@ -4006,9 +4006,9 @@ namespace MsgViewer
 							ConHPh2.StringValue = contactObj.Telephones.HomeTelephoneNumber.ToString();
 							ConHPh2.ToolTip = contactObj.Telephones.HomeTelephoneNumber.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC06");
 						}
 
@@ -4017,9 +4017,9 @@ namespace MsgViewer
 							ConMPh2.StringValue = contactObj.Telephones.MobileTelephoneNumber.ToString();
 							ConMPh2.ToolTip = contactObj.Telephones.MobileTelephoneNumber.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC07");
 						}
 
@@ -4028,9 +4028,9 @@ namespace MsgViewer
 							ConBAdd2.StringValue = contactObj.PhysicalAddresses.WorkAddress.Address.ToString();
 							ConBAdd2.ToolTip = contactObj.PhysicalAddresses.WorkAddress.Address.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC08");
 						}
 
@@ -4039,9 +4039,9 @@ namespace MsgViewer
 							ConEmail2.StringValue = contactObj.ElectronicAddresses.Email1.EmailAddress.ToString();
 							ConEmail2.ToolTip = contactObj.ElectronicAddresses.Email1.EmailAddress.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC09");
 						}
 
@@ -4050,9 +4050,9 @@ namespace MsgViewer
 							ConBFax2.StringValue = contactObj.ElectronicAddresses.BusinessFax.FaxNumber.ToString();
 							ConBFax2.ToolTip = contactObj.ElectronicAddresses.BusinessFax.FaxNumber.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC10");
 						}
 
@@ -4061,9 +4061,9 @@ namespace MsgViewer
 							ConJobT2.StringValue = contactObj.ProfessionalInfo.Title.ToString();
 							ConJobT2.ToolTip = contactObj.ProfessionalInfo.Title.ToString();
 						}
-						catch (Exception barEx)
+						catch (Exception ex)
 						{
-							var s = String.Format("{0} exception caught", barEx);
+							var s = String.Format("{0} exception caught", ex);
 							Log.WriteErrorLog(" " + s + " in VC.TVC11");
 						}
 					}
@@ -4080,11 +4080,11 @@ namespace MsgViewer
 						Tab1Sub.StringValue = calObj.Subject;
 						Tab1Sub.ToolTip = calObj.Subject;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						Tab1Sub.StringValue = " ";
 						Tab1Sub.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP01");
 					}
 
@@ -4093,11 +4093,11 @@ namespace MsgViewer
 						CalStartTime2.StringValue = calObj.StartDate.ToString();
 						CalStartTime2.ToolTip = calObj.StartDate.ToString();
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						CalStartTime2.StringValue = " ";
 						CalStartTime2.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP02");
 					}
 
@@ -4106,11 +4106,11 @@ namespace MsgViewer
 						CalEndTime2.StringValue = calObj.EndDate.ToString();
 						CalEndTime2.ToolTip = calObj.EndDate.ToString();
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						CalEndTime2.StringValue = " ";
 						CalEndTime2.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP03");
 					}
 
@@ -4119,11 +4119,11 @@ namespace MsgViewer
 						CalLoc2.StringValue = calObj.Location;
 						CalLoc2.ToolTip = calObj.Location;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						CalLoc2.StringValue = " ";
 						CalLoc2.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP04");
 					}
 
@@ -4132,11 +4132,11 @@ namespace MsgViewer
 						Tab1To.StringValue = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayTo;
 						Tab1To.ToolTip = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayTo;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						Tab1To.StringValue = " ";
 						Tab1To.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP05");
 					}
 
@@ -4145,11 +4145,11 @@ namespace MsgViewer
 						Tab1Cc.StringValue = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayCc;
 						Tab1Cc.ToolTip = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayCc;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						Tab1Cc.StringValue = " ";
 						Tab1Cc.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP06");
 					}
 
@@ -4158,11 +4158,11 @@ namespace MsgViewer
 						Tab1Bcc.StringValue = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayBcc;
 						Tab1Bcc.ToolTip = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayBcc;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						Tab1Bcc.StringValue = " ";
 						Tab1Bcc.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP07");
 					}
 
@@ -4171,11 +4171,11 @@ namespace MsgViewer
 						Tab1From.StringValue = tableDataSourceObj.TableList[(int)index].EightColumn.SenderName;
 						Tab1From.ToolTip = tableDataSourceObj.TableList[(int)index].EightColumn.SenderName;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
 						Tab1From.StringValue = " ";
 						Tab1From.ToolTip = " ";
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVCAPP08");
 					}
 
@@ -4208,9 +4208,9 @@ namespace MsgViewer
 						Tab1Att.StringValue = attachString;
 						Tab1Att.ToolTip = attachString;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVC02");
 					}
 				}
@@ -4247,9 +4247,9 @@ namespace MsgViewer
 							Tab1Bcc.ToolTip = tableDataSourceObj.TableList[(int)index].EightColumn.DisplayBcc;
 						}
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVC01");
 					}
 
@@ -4282,18 +4282,18 @@ namespace MsgViewer
 						Tab1Att.StringValue = attachString;
 						Tab1Att.ToolTip = attachString;
 					}
-					catch (Exception barEx)
+					catch (Exception ex)
 					{
-						var s = String.Format("{0} exception caught", barEx);
+						var s = String.Format("{0} exception caught", ex);
 						Log.WriteErrorLog(" " + s + " in VC.TVC02");
 					}
 
 					MailBodyTextView.TextStorage.MutableString.SetString(new NSString(tableDataSourceObj.TableList[(int)index].EightColumn.Body));
 				}
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.TVC03");
 			}
 		}
@@ -4348,9 +4348,9 @@ namespace MsgViewer
 					NSTabViewItem objS = TabView.Item(0); // import Tab
 					TabView.Select(objS);
 				}
-				catch (Exception barEx)
+				catch (Exception ex)
 				{
-					var s = String.Format("{0} exception caught", barEx);
+					var s = String.Format("{0} exception caught", ex);
 					Log.WriteErrorLog(" " + s + " in VC.TOVC01");
 				}
 				
@@ -4382,9 +4382,9 @@ namespace MsgViewer
 				bk.DoWork += new DoWorkEventHandler(DisplayMsgInTable);
 				bk.RunWorkerAsync(node);
 			}
-			catch (Exception barEx)
+			catch (Exception ex)
 			{
-				var s = String.Format("{0} exception caught", barEx);
+				var s = String.Format("{0} exception caught", ex);
 				Log.WriteErrorLog(" " + s + " in VC.TOVC01");
 			}
 		}
