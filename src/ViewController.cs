@@ -938,7 +938,7 @@ namespace MsgViewer
 
 									String strDisplayNameTemp = rootFolderTemp.DisplayName;
 
-									Int32 ifound1 = 0;
+									Int32 ifound = 0;
 									FolderInfo objfolderInfoOut = null;
 									FolderInfo objfolderInfoOutRoot = null;
 									if (rootFolderTemp.HasSubFolders == true)
@@ -946,10 +946,10 @@ namespace MsgViewer
 										// SearchFolderInPST matches on display name only, so with
 										// duplicate names the first match in depth-first order is
 										// used.
-										SearchFolderInPST(PSfolderInfo.DisplayName, rootFolderTemp, ref ifound1, ref objfolderInfoOut, ref objfolderInfoOutRoot);
+										SearchFolderInPST(PSfolderInfo.DisplayName, rootFolderTemp, ref ifound, ref objfolderInfoOut, ref objfolderInfoOutRoot);
 									}
 
-									if (ifound1 == 1)
+									if (ifound == 1)
 									{
 										PSfolderInfo = objfolderInfoOutRoot.GetSubFolder(objfolderInfoOut.DisplayName);
 										// A copy opened by an earlier retry is replaced; the
@@ -995,7 +995,7 @@ namespace MsgViewer
 								try
 								{
 									MapiMessage mapiMsg = null;
-									MailConversionOptions cFlag = null;
+									MailConversionOptions conversionOptions = null;
 									MailMessage eml = null;
 									try
 									{
@@ -1010,9 +1010,9 @@ namespace MsgViewer
 											UpdateExtractionCount();
 											return;
 										});
-										cFlag = new MailConversionOptions();
-										cFlag.ConvertAsTnef = false;
-										eml = mapiMsg.ToMailMessage(cFlag);
+										conversionOptions = new MailConversionOptions();
+										conversionOptions.ConvertAsTnef = false;
+										eml = mapiMsg.ToMailMessage(conversionOptions);
 										bool filterStatus = true;
 
 										try
@@ -1041,8 +1041,7 @@ namespace MsgViewer
 												if (Constants.Check2 == 1 && filterStatus == true && Constants.Check2Text.Length > 0) //right now only checking of list with text file.
 												{
 													int iTo = 0;
-													MailAddressCollection tolist = new MailAddressCollection();
-													tolist = eml.To;
+													MailAddressCollection tolist = eml.To;
 													// A message passes if any To address contains any
 													// entry of Constants.ToList. Constants.Check2Text
 													// only has to be non-empty to enable this check.
@@ -1395,21 +1394,16 @@ namespace MsgViewer
 		{
 			try
 			{
-				DateTime dt1 = Constants.Check3SD;
-				DateTime dt2 = Constants.Check3ED;
+				DateTime startDate = Constants.Check3SD;
+				DateTime endDate = Constants.Check3ED;
 
-				DateTime dt3 = mailDate;
+				DateTime startDay = new DateTime(startDate.Year, startDate.Month, startDate.Day);
+				DateTime mailDay = new DateTime(mailDate.Year, mailDate.Month, mailDate.Day);
 
-				DateTime dt4 = new DateTime(dt1.Year, dt1.Month, dt1.Day);
-				DateTime dt5 = new DateTime(dt3.Year, dt3.Month, dt3.Day);
-
-				int i1 = DateTime.Compare(dt5, dt4);
-
-				if (i1 >= 0)
+				if (DateTime.Compare(mailDay, startDay) >= 0)
 				{
-					DateTime dt6 = new DateTime(dt2.Year, dt2.Month, dt2.Day);
-					int i2 = DateTime.Compare(dt5, dt6);
-					if (i2 < 0)
+					DateTime endDay = new DateTime(endDate.Year, endDate.Month, endDate.Day);
+					if (DateTime.Compare(mailDay, endDay) < 0)
 					{
 						return true;
 					}
@@ -1564,20 +1558,19 @@ namespace MsgViewer
 
 								if (Constants.AttSaveType != 2)
 								{
-									string sOP1 = path;
-									sOP1 = sOP1 + "/" + sFileName;
+									string sOutputPath = path + "/" + sFileName;
 									// Picks a free name by appending _1.._500 before the
 									// extension. Example: a.pdf, then a_1.pdf, a_2.pdf. If all 500
 									// are taken, the last name is overwritten.
 									for (int i = 1; i <= 500; i++)
 									{
-										if (!File.Exists(sOP1))
+										if (!File.Exists(sOutputPath))
 										{
 											break;
 										}
 
 
-										sOP1 = path + "/" + sFileNameWOExt + "_" + i.ToString() + sFileType;
+										sOutputPath = path + "/" + sFileNameWOExt + "_" + i.ToString() + sFileType;
 									}
 
 									// The name is worked out even for attachments that the filters
@@ -1586,7 +1579,7 @@ namespace MsgViewer
 									if (eFlag == true && sFlag == true)
 									{
 
-										att.Save(sOP1);
+										att.Save(sOutputPath);
 										bStatus = true;
 										iTotAttCount++;
 										AttCountList[iFileCount] = iTotAttCount;
@@ -1716,20 +1709,19 @@ namespace MsgViewer
 								{
 									try
 									{
-										string sOP1 = path;
-										sOP1 = sOP1 + "/" + sFileName;
+										string sOutputPath = path + "/" + sFileName;
 										for (int i = 1; i <= 500; i++)
 										{
-											if (!File.Exists(sOP1))
+											if (!File.Exists(sOutputPath))
 											{
 												break;
 											}
 
 
-											sOP1 = path + "/" + sFileNameWOExt + "_" + i.ToString() + sFileType;
+											sOutputPath = path + "/" + sFileNameWOExt + "_" + i.ToString() + sFileType;
 										}
 
-										att.Save(sOP1);
+										att.Save(sOutputPath);
 										bStatus = true;
 										iTotAttCount++;
 										AttCountList[iFileCount] = iTotAttCount;
@@ -1945,12 +1937,12 @@ namespace MsgViewer
 							}
 
 							int rootTotCount = root.ContentCount;
-							string str90 = root.DisplayName + " (" + rootTotCount.ToString() + ")";
+							string rootLabel = root.DisplayName + " (" + rootTotCount.ToString() + ")";
 							tempR1 = rootStr;
 							// tempR1 is assigned only here, after the file node was built, so the
 							// file node keeps an empty root1 while the root-folder node carries
 							// the mailbox root name.
-							rootNode = new Node(str90, rootStr, finPath, tempR3, tempR2, tempR1, 3, 0, root, pst, root, rootTotCount);
+							rootNode = new Node(rootLabel, rootStr, finPath, tempR3, tempR2, tempR1, 3, 0, root, pst, root, rootTotCount);
 
 							if (rootNode == null)
 							{
@@ -1994,7 +1986,7 @@ namespace MsgViewer
 						RefreshTree();
 					}
 				}
-				else if (result != 0)
+				else if (result != (int)NSModalResponse.Cancel)
 				{
 					Log.WriteErrorLog("result = 0 in VC.AF04");
 					new NSAlert()
@@ -2017,9 +2009,9 @@ namespace MsgViewer
 		}
 		
 		/// <summary>
-		/// Recursively adds one node per subfolder. str2 carries the folder path from the mailbox
-		/// root, joined with '/', and path3 carries the same path used later to rebuild the folder
-		/// structure in the output mailbox.
+		/// Recursively adds one node per subfolder. fullName carries the folder path from the
+		/// mailbox root, joined with '/', and path3 carries the same path used later to rebuild the
+		/// folder structure in the output mailbox.
 		/// </summary>
 		public void FillTreeFromOSTFile(string fileName, FolderInfo folderInfo, PersonalStorage pst, Node node, string folderRoot, int itemType, string path1, string path2, string path3)
 		{
@@ -2036,10 +2028,10 @@ namespace MsgViewer
 							// With duplicate sibling names the first one wins.
 							int rootCount = folderInfo.GetSubFolder(obj.DisplayName).ContentCount;
 							
-							string str1 = obj.DisplayName + " (" + rootCount.ToString() + ")";
-							string str2 = folderRoot + "/" + obj.DisplayName;
+							string label = obj.DisplayName + " (" + rootCount.ToString() + ")";
+							string fullName = folderRoot + "/" + obj.DisplayName;
 							string pathTemp3 = path3 + "/" + obj.DisplayName;
-							Node nodeTreeTemp = new Node(str1, str2, fileName, path1, path2, pathTemp3, 3, 0, obj, pst, folderInfo, rootCount);
+							Node nodeTreeTemp = new Node(label, fullName, fileName, path1, path2, pathTemp3, 3, 0, obj, pst, folderInfo, rootCount);
 
 							if (nodeTreeTemp == null)
 							{
@@ -2212,7 +2204,7 @@ namespace MsgViewer
 					bk.RunWorkerAsync();
 					return;
 				}
-				else if (result != 0)
+				else if (result != (int)NSModalResponse.Cancel)
 				{
 					Log.WriteErrorLog("result = 0 in VC.AFOL04");
 					new NSAlert()
@@ -2397,12 +2389,12 @@ namespace MsgViewer
 
 					string str3 = "";
 					string str5 = "";
-					string str6 = "";
+					string parentDir = "";
 
 					if (iter != -1)
 					{
 						str5 = topDir.Substring(iter + 1);
-						str6 = topDir.Substring(0, iter);
+						parentDir = topDir.Substring(0, iter);
 					}
 
 					IEnumerable<string> files = System.IO.Directory.EnumerateFiles(topDir, "*.*", System.IO.SearchOption.AllDirectories);
@@ -2441,10 +2433,10 @@ namespace MsgViewer
 						{
 							// LastIndexOf matches the text anywhere in the path, not only at its
 							// end.
-							int index = file.LastIndexOf(".pst", StringComparison.CurrentCultureIgnoreCase);
-							int index1 = file.LastIndexOf(".ost", StringComparison.CurrentCultureIgnoreCase);
+							int pstIndex = file.LastIndexOf(".pst", StringComparison.CurrentCultureIgnoreCase);
+							int ostIndex = file.LastIndexOf(".ost", StringComparison.CurrentCultureIgnoreCase);
 
-							if (index == -1 && index1 == -1)
+							if (pstIndex == -1 && ostIndex == -1)
 							{
 								continue;
 							}
@@ -2547,19 +2539,19 @@ namespace MsgViewer
 								}
 							}
 
-							string temp4 = file;
+							string fileDir = file;
 							iter = -1;
-							iter = temp4.LastIndexOf("/", StringComparison.CurrentCulture);
+							iter = fileDir.LastIndexOf("/", StringComparison.CurrentCulture);
 							if (iter != -1)
 							{
-								temp4 = temp4.Remove(iter);
+								fileDir = fileDir.Remove(iter);
 							}
 
 							System.IO.FileInfo obj = new System.IO.FileInfo(file);
 
 							// str3 is the file's directory relative to the parent of the chosen
 							// folder, so it begins with the chosen folder's own name.
-							str3 = temp4.Remove(0, str6.Length + 1); //for path1 in struct
+							str3 = fileDir.Remove(0, parentDir.Length + 1); //for path1 in struct
 							str5 = obj.Name; //for path2 in struct
 
 							string ostPath = "";
@@ -2603,9 +2595,9 @@ namespace MsgViewer
 								}
 
 								int rootTotCount = rootTemp.ContentCount;
-								string str90 = rootTemp.DisplayName + " (" + rootTotCount.ToString() + ")";
+								string rootLabel = rootTemp.DisplayName + " (" + rootTotCount.ToString() + ")";
 								ostPath = rootTemp.DisplayName;
-								Node rootNode = new Node(str90, rootStr, file, str3, str5, ostPath, 3, 0, rootTemp, pstTemp, rootTemp, rootTotCount);
+								Node rootNode = new Node(rootLabel, rootStr, file, str3, str5, ostPath, 3, 0, rootTemp, pstTemp, rootTemp, rootTotCount);
 
 								if (rootNode == null)
 								{
@@ -3124,16 +3116,16 @@ namespace MsgViewer
 							try
 							{
 								MapiMessage mapiMsg = null;
-								MailConversionOptions cFlag = null;
+								MailConversionOptions conversionOptions = null;
 								MailMessage eml = null;
 
 								try
 								{
 									mapiMsg = pst.ExtractMessage(msgInfo);
 
-									cFlag = new MailConversionOptions();
-									cFlag.ConvertAsTnef = false;
-									eml = mapiMsg.ToMailMessage(cFlag);
+									conversionOptions = new MailConversionOptions();
+									conversionOptions.ConvertAsTnef = false;
+									eml = mapiMsg.ToMailMessage(conversionOptions);
 
 									string attflag = "false";
 
@@ -3244,9 +3236,9 @@ namespace MsgViewer
 		/// </summary>
 		public void ChangeColumnName(string name1, string name2)
 		{
-			NSTableColumn[] tcolum = RPaneTable.TableColumns();
-			tcolum[1].Title = name1;
-			tcolum[2].Title = name2;
+			NSTableColumn[] columns = RPaneTable.TableColumns();
+			columns[1].Title = name1;
+			columns[2].Title = name2;
 		}
 
 		public void RefreshTable()
@@ -3638,8 +3630,7 @@ namespace MsgViewer
 					alertTemp.RunModal();
 				}
 
-				// 1000 is the return code of the first button added, "Ok".
-				if (button == 1000)
+				if (button == (int)NSAlertButtonReturn.First)
 				{
 					string baseDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 					baseDir = baseDir + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
@@ -3700,7 +3691,7 @@ namespace MsgViewer
 					alertTemp.RunModal();
 				}
 
-				if (button == 1000)
+				if (button == (int)NSAlertButtonReturn.First)
 				{
 					string baseDir = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
 					baseDir = baseDir + "/TalsaTix/" + Constants.PRODUCTNAMEDIR + "/SavingLog.txt";
@@ -3867,20 +3858,20 @@ namespace MsgViewer
 					string attachString = string.Empty;
 					try
 					{
-						foreach (MapiAttachment tempStr in tableDataSourceObj.TableList[(int)index].EightColumn.Attachments)
+						foreach (MapiAttachment att in tableDataSourceObj.TableList[(int)index].EightColumn.Attachments)
 						{
 							string sFileName = string.Empty;
-							if (tempStr.LongFileName != null)
+							if (att.LongFileName != null)
 							{
-								sFileName = tempStr.LongFileName;
+								sFileName = att.LongFileName;
 							}
-							else if (tempStr.DisplayName != null)
+							else if (att.DisplayName != null)
 							{
-								sFileName = tempStr.DisplayName;
+								sFileName = att.DisplayName;
 							}
-							else if (tempStr.FileName != null)
+							else if (att.FileName != null)
 							{
-								sFileName = tempStr.FileName;
+								sFileName = att.FileName;
 							}
 
 							if (sFileName.Length > 0)
@@ -4183,20 +4174,20 @@ namespace MsgViewer
 					string attachString = string.Empty;
 					try
 					{
-						foreach (MapiAttachment tempStr in tableDataSourceObj.TableList[(int)index].EightColumn.Attachments)
+						foreach (MapiAttachment att in tableDataSourceObj.TableList[(int)index].EightColumn.Attachments)
 						{
 							string sFileName = string.Empty;
-							if (tempStr.LongFileName != null)
+							if (att.LongFileName != null)
 							{
-								sFileName = tempStr.LongFileName;
+								sFileName = att.LongFileName;
 							}
-							else if (tempStr.DisplayName != null)
+							else if (att.DisplayName != null)
 							{
-								sFileName = tempStr.DisplayName;
+								sFileName = att.DisplayName;
 							}
-							else if (tempStr.FileName != null)
+							else if (att.FileName != null)
 							{
-								sFileName = tempStr.FileName;
+								sFileName = att.FileName;
 							}
 
 							if (sFileName.Length > 0)
@@ -4219,18 +4210,18 @@ namespace MsgViewer
 					DisableConUI();
 					DisableCalUI();
 					MailBodyLabel.Hidden = false;
-					string str82 = tableDataSourceObj.TableList[(int)index].SecondColumn;
-					string str73 = tableDataSourceObj.TableList[(int)index].ThirdColumn;
-					string str85 = tableDataSourceObj.TableList[(int)index].ForthColumn;
-					string str88 = tableDataSourceObj.TableList[(int)index].SixthColumn;
-					Tab1From.StringValue = str82;
-					Tab1From.ToolTip = str82;
-					Tab1To.StringValue = str73;
-					Tab1To.ToolTip = str73;
-					Tab1Sub.StringValue = str85;
-					Tab1Sub.ToolTip = str85;
-					Tab1Date.StringValue = str88;
-					Tab1Date.ToolTip = str88;
+					string fromText = tableDataSourceObj.TableList[(int)index].SecondColumn;
+					string toText = tableDataSourceObj.TableList[(int)index].ThirdColumn;
+					string subjectText = tableDataSourceObj.TableList[(int)index].ForthColumn;
+					string receivedText = tableDataSourceObj.TableList[(int)index].SixthColumn;
+					Tab1From.StringValue = fromText;
+					Tab1From.ToolTip = fromText;
+					Tab1To.StringValue = toText;
+					Tab1To.ToolTip = toText;
+					Tab1Sub.StringValue = subjectText;
+					Tab1Sub.ToolTip = subjectText;
+					Tab1Date.StringValue = receivedText;
+					Tab1Date.ToolTip = receivedText;
 					Tab1Cc.StringValue = " ";
 					Tab1Bcc.StringValue = " ";
 
@@ -4257,20 +4248,20 @@ namespace MsgViewer
 					string attachString = string.Empty;
 					try
 					{
-						foreach (MapiAttachment tempStr in tableDataSourceObj.TableList[(int)index].EightColumn.Attachments)
+						foreach (MapiAttachment att in tableDataSourceObj.TableList[(int)index].EightColumn.Attachments)
 						{
 							string sFileName = string.Empty;
-							if (tempStr.LongFileName != null)
+							if (att.LongFileName != null)
 							{
-								sFileName = tempStr.LongFileName;
+								sFileName = att.LongFileName;
 							}
-							else if (tempStr.DisplayName != null)
+							else if (att.DisplayName != null)
 							{
-								sFileName = tempStr.DisplayName;
+								sFileName = att.DisplayName;
 							}
-							else if (tempStr.FileName != null)
+							else if (att.FileName != null)
 							{
-								sFileName = tempStr.FileName;
+								sFileName = att.FileName;
 							}
 
 							if (sFileName.Length > 0)
