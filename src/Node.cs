@@ -13,9 +13,9 @@ namespace MsgViewer
 		public string Name { get; set; }
 		public string FullName { get; set; }
 		public string FullPath { get; set; }
-		public string root1 { get; set; }
-		public string root2 { get; set; }
-		public string root3 { get; set; }
+		public string relativeDir { get; set; }
+		public string fileName { get; set; }
+		public string folderPath { get; set; }
 		public int itemFlag { get; set; }
 		public int checkBoxFlag { get; set; }
 		public FolderInfo PSfolderInfo { get; set; }
@@ -37,14 +37,14 @@ namespace MsgViewer
 			get { return NodeList.Count > 0; }
 		}
 
-		public Node(string name, string fullName, string fullPath, string root1, string root2, string root3, int itemFlag, int checkBoxFlag, FolderInfo psFolderInfo, PersonalStorage pst, FolderInfo rootFolderInfo, int emailCount)
+		public Node(string name, string fullName, string fullPath, string relativeDir, string fileName, string folderPath, int itemFlag, int checkBoxFlag, FolderInfo psFolderInfo, PersonalStorage pst, FolderInfo rootFolderInfo, int emailCount)
 		{
 			Name = name;
 			FullName = fullName;
 			FullPath = fullPath;
-			this.root1 = root1;
-			this.root2 = root2;
-			this.root3 = root3;
+			this.relativeDir = relativeDir;
+			this.fileName = fileName;
+			this.folderPath = folderPath;
 			this.itemFlag = itemFlag;
 			this.checkBoxFlag = checkBoxFlag;
 			PSfolderInfo = psFolderInfo;

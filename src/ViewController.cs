@@ -16,9 +16,9 @@ namespace MsgViewer
 	{
 		public List<string> inputList = new List<string>();
 		public List<Node> inputListFin = new List<Node>();
-		public List<string> inputListFinRoot1 = new List<string>();
-		public List<string> inputListFinRoot2 = new List<string>();
-		public List<string> inputListFinRoot3 = new List<string>();
+		public List<string> inputListFinRelativeDir = new List<string>();
+		public List<string> inputListFinFileName = new List<string>();
+		public List<string> inputListFinFolderPath = new List<string>();
 		public List<string> inputListFinRoot4 = new List<string>();
 		public List<int> removeList = new List<int>();
 		public List<string> ExportedItemName = new List<string>();
@@ -322,9 +322,9 @@ namespace MsgViewer
 			try
 			{
 				inputListFin.Clear();
-				inputListFinRoot1.Clear();
-				inputListFinRoot2.Clear();
-				inputListFinRoot3.Clear();
+				inputListFinRelativeDir.Clear();
+				inputListFinFileName.Clear();
+				inputListFinFolderPath.Clear();
 				ExportedItemName.Clear();
 				AttRemoveList.Clear();
 				GetSelectedItems(nodeTree);
@@ -467,9 +467,10 @@ namespace MsgViewer
 
 		/// <summary>
 		/// Background worker for the extract/remove run. It walks inputListFin in order, and
-		/// iFileCount indexes the parallel lists (inputListFinRoot1..3, ExportedItemName,
-		/// TotMailCountList, ExportedStatusList, TotExportedCountList, AttCountList), so every file
-		/// must append exactly one entry to each status list before iFileCount is incremented.
+		/// iFileCount indexes the parallel lists (inputListFinRelativeDir, inputListFinFileName,
+		/// inputListFinFolderPath, ExportedItemName, TotMailCountList, ExportedStatusList,
+		/// TotExportedCountList, AttCountList), so every file must append exactly one entry to each
+		/// status list before iFileCount is incremented.
 		/// </summary>
 		private void bkThreadSavingPst(object sender, DoWorkEventArgs eArgs)
 		{
@@ -572,9 +573,9 @@ namespace MsgViewer
 						return;
 					});
 
-					string root1 = "";
-					string root2 = "";
-					string root3 = "";
+					string relativeDir = "";
+					string fileName = "";
+					string folderPath = "";
 					string topDir = "";
 					string destPath = "";
 
@@ -583,13 +584,13 @@ namespace MsgViewer
 					try
 					{
 						
-						root1 = inputListFinRoot1[iFileCount];
-						root2 = inputListFinRoot2[iFileCount];
-						root3 = inputListFinRoot3[iFileCount];
+						relativeDir = inputListFinRelativeDir[iFileCount];
+						fileName = inputListFinFileName[iFileCount];
+						folderPath = inputListFinFolderPath[iFileCount];
 						
 						destPath = Constants.savingDestPath;
 
-						destPath = destPath + "/" + root1;
+						destPath = destPath + "/" + relativeDir;
 					}
 					catch (Exception ex)
 					{
@@ -626,11 +627,11 @@ namespace MsgViewer
 						});
 						continue;
 					}
-					string destPathFinal = destPath + "/" + root2;
+					string destPathFinal = destPath + "/" + fileName;
 
-					// Assumes root2 ends in a four-character extension such as ".pst" or ".ost". A
-					// shorter name throws here, and the outer catch then ends the whole run.
-					topDir = root2.Remove(root2.Length - 4); //remove .pst
+					// Assumes fileName ends in a four-character extension such as ".pst" or ".ost".
+					// A shorter name throws here, and the outer catch then ends the whole run.
+					topDir = fileName.Remove(fileName.Length - 4); //remove .pst
 
 					// Extracted attachments go into a folder named after the mailbox file without
 					// its extension, next to the cleaned copy at destPathFinal.
@@ -708,12 +709,12 @@ namespace MsgViewer
 						try
 						{
 
-							// Rebuilds the source folder path root3 (segments separated by '/')
-							// inside the output mailbox. Each segment is reused if it exists and
+							// Rebuilds the source folder path (segments separated by '/') inside
+							// the output mailbox. Each segment is reused if it exists and
 							// created if not. Example: "Inbox/Work" yields Inbox, then Work under
 							// it, and root ends at Work.
 							int iter = 0;
-							string str = root3;
+							string str = folderPath;
 							while(iter != -1)
 							{
 								iter = str.IndexOf('/');
@@ -1891,8 +1892,8 @@ namespace MsgViewer
 						string left = obj.DirectoryName;
 
 						int iter = -1;
-						// Takes the name of the file's parent directory as tempR3. A trailing '/'
-						// is dropped first.
+						// Takes the name of the file's parent directory as relativeDir. A
+						// trailing '/' is dropped first.
 						iter = left.LastIndexOf("/", StringComparison.CurrentCulture);
 
 						int LengthTemp = left.Length;
@@ -1902,17 +1903,17 @@ namespace MsgViewer
 							iter = left.LastIndexOf("/", StringComparison.CurrentCulture);
 						}
 
-						string tempR1 = "";
-						string tempR2 = "";
-						string tempR3 = "";
+						string folderPath = "";
+						string fileName = "";
+						string relativeDir = "";
 
 						if (iter != -1)
 						{
-							tempR3 = left.Substring(iter + 1);
+							relativeDir = left.Substring(iter + 1);
 						}
 
-						tempR2 = obj.Name;
-						Node nodeTemp = new Node(finPath, finPath, finPath, tempR3, tempR2, tempR1, 2, 1, null, null, null, 0);
+						fileName = obj.Name;
+						Node nodeTemp = new Node(finPath, finPath, finPath, relativeDir, fileName, folderPath, 2, 1, null, null, null, 0);
 						if (nodeTemp == null)
 						{
 							Log.WriteErrorLog("obj is Null in VC.AF03");
@@ -1938,11 +1939,11 @@ namespace MsgViewer
 
 							int rootTotCount = root.ContentCount;
 							string rootLabel = root.DisplayName + " (" + rootTotCount.ToString() + ")";
-							tempR1 = rootStr;
-							// tempR1 is assigned only here, after the file node was built, so the
-							// file node keeps an empty root1 while the root-folder node carries
-							// the mailbox root name.
-							rootNode = new Node(rootLabel, rootStr, finPath, tempR3, tempR2, tempR1, 3, 0, root, pst, root, rootTotCount);
+							folderPath = rootStr;
+							// folderPath is assigned only here, after the file node was built, so
+							// the file node keeps an empty folderPath while the root-folder node
+							// carries the mailbox root name.
+							rootNode = new Node(rootLabel, rootStr, finPath, relativeDir, fileName, folderPath, 3, 0, root, pst, root, rootTotCount);
 
 							if (rootNode == null)
 							{
@@ -1969,7 +1970,7 @@ namespace MsgViewer
 
 						try
 						{
-							FillTreeFromOSTFile(finPath, root, pst, rootNode, rootStr, 2, tempR3, tempR2, tempR1); //for PST FILE, itemType = 2;
+							FillTreeFromOSTFile(finPath, root, pst, rootNode, rootStr, 2, relativeDir, fileName, folderPath); //for PST FILE, itemType = 2;
 						}
 						catch (Exception ex)
 						{
@@ -2010,10 +2011,10 @@ namespace MsgViewer
 		
 		/// <summary>
 		/// Recursively adds one node per subfolder. fullName carries the folder path from the
-		/// mailbox root, joined with '/', and path3 carries the same path used later to rebuild the
-		/// folder structure in the output mailbox.
+		/// mailbox root, joined with '/', and folderPath carries the same path used later to rebuild
+		/// the folder structure in the output mailbox.
 		/// </summary>
-		public void FillTreeFromOSTFile(string fileName, FolderInfo folderInfo, PersonalStorage pst, Node node, string folderRoot, int itemType, string path1, string path2, string path3)
+		public void FillTreeFromOSTFile(string filePath, FolderInfo folderInfo, PersonalStorage pst, Node node, string folderRoot, int itemType, string relativeDir, string fileName, string folderPath)
 		{
 			try
 			{
@@ -2030,8 +2031,8 @@ namespace MsgViewer
 							
 							string label = obj.DisplayName + " (" + rootCount.ToString() + ")";
 							string fullName = folderRoot + "/" + obj.DisplayName;
-							string pathTemp3 = path3 + "/" + obj.DisplayName;
-							Node nodeTreeTemp = new Node(label, fullName, fileName, path1, path2, pathTemp3, 3, 0, obj, pst, folderInfo, rootCount);
+							string subFolderPath = folderPath + "/" + obj.DisplayName;
+							Node nodeTreeTemp = new Node(label, fullName, filePath, relativeDir, fileName, subFolderPath, 3, 0, obj, pst, folderInfo, rootCount);
 
 							if (nodeTreeTemp == null)
 							{
@@ -2050,7 +2051,7 @@ namespace MsgViewer
 							FolderInfo fisub = folderInfo.GetSubFolder(obj.DisplayName);
 							string rootTemp = folderRoot + "/" + fisub.DisplayName;
 							// Children are filled before the node is attached to its parent.
-							FillTreeFromOSTFile(fileName, fisub, pst, nodeTreeTemp, rootTemp, itemType, path1, path2, pathTemp3);
+							FillTreeFromOSTFile(filePath, fisub, pst, nodeTreeTemp, rootTemp, itemType, relativeDir, fileName, subFolderPath);
 							node.leaf.Add(nodeTreeTemp);
 						}
 						catch (Exception ex)
@@ -2387,13 +2388,13 @@ namespace MsgViewer
 					}
 					inputList.Add(topDir);
 
-					string str3 = "";
-					string str5 = "";
+					string relativeDir = "";
+					string fileName = "";
 					string parentDir = "";
 
 					if (iter != -1)
 					{
-						str5 = topDir.Substring(iter + 1);
+						fileName = topDir.Substring(iter + 1);
 						parentDir = topDir.Substring(0, iter);
 					}
 
@@ -2549,14 +2550,14 @@ namespace MsgViewer
 
 							System.IO.FileInfo obj = new System.IO.FileInfo(file);
 
-							// str3 is the file's directory relative to the parent of the chosen
-							// folder, so it begins with the chosen folder's own name.
-							str3 = fileDir.Remove(0, parentDir.Length + 1); //for path1 in struct
-							str5 = obj.Name; //for path2 in struct
+							// relativeDir is the file's directory relative to the parent of the
+							// chosen folder, so it begins with the chosen folder's own name.
+							relativeDir = fileDir.Remove(0, parentDir.Length + 1);
+							fileName = obj.Name;
 
-							string ostPath = "";
+							string folderPath = "";
 
-							Node nodeTreeTemp = new Node(obj.Name, file , file, str3, str5, ostPath, 2, 1, null, null, null, 0);
+							Node nodeTreeTemp = new Node(obj.Name, file , file, relativeDir, fileName, folderPath, 2, 1, null, null, null, 0);
 							if (nodeTreeTemp == null)
 							{
 								new NSAlert()
@@ -2596,8 +2597,8 @@ namespace MsgViewer
 
 								int rootTotCount = rootTemp.ContentCount;
 								string rootLabel = rootTemp.DisplayName + " (" + rootTotCount.ToString() + ")";
-								ostPath = rootTemp.DisplayName;
-								Node rootNode = new Node(rootLabel, rootStr, file, str3, str5, ostPath, 3, 0, rootTemp, pstTemp, rootTemp, rootTotCount);
+								folderPath = rootTemp.DisplayName;
+								Node rootNode = new Node(rootLabel, rootStr, file, relativeDir, fileName, folderPath, 3, 0, rootTemp, pstTemp, rootTemp, rootTotCount);
 
 								if (rootNode == null)
 								{
@@ -2626,7 +2627,7 @@ namespace MsgViewer
 
 								nodeTreeTemp.leaf.Add(rootNode);
 
-								FillTreeFromOSTFile(file, rootTemp, pstTemp, rootNode, rootStr, 1, str3, str5, ostPath);
+								FillTreeFromOSTFile(file, rootTemp, pstTemp, rootNode, rootStr, 1, relativeDir, fileName, folderPath);
 
 
 								// Only logs. The following Add still throws for null and is caught
@@ -2900,11 +2901,11 @@ namespace MsgViewer
 					if (node.State == 2 && node.itemFlag == 3 && node.EmailCount > 0)
 					{
 						inputListFin.Add(node);
-						inputListFinRoot1.Add(node.root1);
-						inputListFinRoot2.Add(node.root2);
-						inputListFinRoot3.Add(node.root3);
+						inputListFinRelativeDir.Add(node.relativeDir);
+						inputListFinFileName.Add(node.fileName);
+						inputListFinFolderPath.Add(node.folderPath);
 
-						String finalPathStr = node.FullPath + "/" + node.root3;
+						String finalPathStr = node.FullPath + "/" + node.folderPath;
 						ExportedItemName.Add(finalPathStr);
 					}
 				}
@@ -2913,11 +2914,11 @@ namespace MsgViewer
 					if (node.State == 2 && node.itemFlag == 3 && node.EmailCount > 0)
 					{
 						inputListFin.Add(node);
-						inputListFinRoot1.Add(node.root1);
-						inputListFinRoot2.Add(node.root2);
-						inputListFinRoot3.Add(node.root3);
+						inputListFinRelativeDir.Add(node.relativeDir);
+						inputListFinFileName.Add(node.fileName);
+						inputListFinFolderPath.Add(node.folderPath);
 
-						String finalPathStr = node.FullPath + "/" + node.root3;
+						String finalPathStr = node.FullPath + "/" + node.folderPath;
 						ExportedItemName.Add(finalPathStr);
 					}
 					return;
