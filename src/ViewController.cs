@@ -1135,14 +1135,7 @@ namespace MsgViewer
 										{
 											try
 											{
-												if (bEmailStatus == true)
-												{
-													root.AddMessage(mapiMsg);
-												}
-												else
-												{
-													root.AddMessage(mapiMsg);
-												}
+												root.AddMessage(mapiMsg);
 											}
 											catch (Exception ex)
 											{
@@ -2078,11 +2071,6 @@ namespace MsgViewer
 			{
 				Boolean ret = false;
 
-				if (inputList.Count == 0)
-				{
-					ret = false;
-				}
-
 				inputList.ForEach(delegate (string item)
 				{
 					if (fileName == item)
@@ -2111,10 +2099,6 @@ namespace MsgViewer
 			{
 				Boolean found = false;
 				bool findFlag = false;
-				if (inputList.Count == 0)
-				{
-					found = false;
-				}
 
 				inputList.ForEach(delegate (string item)
 				{
@@ -3261,7 +3245,7 @@ namespace MsgViewer
 		{
 			try
 			{
-				this.RPaneTable.ScrollRowToVisible((nint)tableDataSourceObj.TableList.Count - 1);
+				this.RPaneTable.ScrollRowToVisible(tableDataSourceObj.TableList.Count - 1);
 				FooterLabelText.StringValue = "Items: " + tableDataSourceObj.TableList.Count.ToString();
 			}
 			catch (Exception ex)
